@@ -27,7 +27,7 @@ namespace Quaridor.EPu.Client
         private const int ONE_TRANC_BYTE_COUNT = 50240;
         private BootWSQLite _Sqlite = null;
 
-        private string _MASTER_DOMAIN_NAME_URL = "203.0.113.10";
+        private string _MASTER_DOMAIN_NAME_URL = System.Configuration.ConfigurationManager.AppSettings["MasterDomainName"] ?? "203.0.113.10";
         private string _MASTER_IP = "";
         private string _MASTER_CHANNEL = "TCP";
         private int _MASTER_PORT = 30003;
@@ -395,14 +395,14 @@ namespace Quaridor.EPu.Client
                         if (dwFileSize < ONE_TRANC_BYTE_COUNT)
                         {
                             dwRetByteLenght = int.Parse(dwFileSize.ToString());
-                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, dwRetByteLenght, ref Message);
+                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, dwRetByteLenght, out Message);
                             octavio.Write(Message, 0, dwRetByteLenght);
                             dwFileSize = 0;
 
                         }
                         else
                         {
-                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, ONE_TRANC_BYTE_COUNT, ref Message);
+                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, ONE_TRANC_BYTE_COUNT, out Message);
                             octavio.Write(Message, 0, dwRetByteLenght);
 
                             dwFileSize = dwFileSize - dwRetByteLenght;
@@ -420,14 +420,14 @@ namespace Quaridor.EPu.Client
                             bSuccess = false;
                             if (dwFileSize > ONE_TRANC_BYTE_COUNT)  //循环次数
                             {
-                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, ONE_TRANC_BYTE_COUNT, ref Message);
+                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, ONE_TRANC_BYTE_COUNT, out Message);
                                 dwFileSize = dwFileSize - ONE_TRANC_BYTE_COUNT;
                                 dwRetByteLenght = ONE_TRANC_BYTE_COUNT;
                             }
                             else
                             {
                                 dwRetByteLenght = int.Parse(dwFileSize.ToString());
-                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, dwRetByteLenght, ref Message);
+                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, dwRetByteLenght, out Message);
                                 dwFileSize = 0;
                             }
 
