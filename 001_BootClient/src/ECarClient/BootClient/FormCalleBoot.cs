@@ -485,9 +485,9 @@ namespace Quaridor.EPu.Client
                 foreach (String s in DLLFileList)
                 {
                     String sDLLFileName = s;
-                    if (sDLLFileName.LastIndexOf("\\") > 0)
+                    if (sDLLFileName.LastIndexOf(Path.DirectorySeparatorChar) > 0)
                     {
-                        sDLLFileName = sDLLFileName.Substring(sDLLFileName.LastIndexOf("\\") + 1);
+                        sDLLFileName = sDLLFileName.Substring(sDLLFileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         if (sDLLFileName == "eNetBoot.dll")
                         {
                             continue;
