@@ -13,7 +13,7 @@ public class BootWSQLiteTests
         return new BootWSQLite(sFile);
     }
 
-    private static String Value(BootWSQLite vSqlite, String sKey)
+    internal static String Value(BootWSQLite vSqlite, String sKey)
     {
         String sError;
         DataTable dt = vSqlite.GetDataTable("select FValue from SysProfile where FGroup='WServer' and FKey='" + sKey + "'", out sError);

@@ -65,8 +65,7 @@ public class ClientRunTests : IDisposable
 
     private String Saved(String sKey)
     {
-        String sError;
-        return (String)LocalDb().GetDataTable("select FValue from SysProfile where FGroup='WServer' and FKey='" + sKey + "'", out sError).Rows[0][0];
+        return BootWSQLiteTests.Value(LocalDb(), sKey);
     }
 
     // 本地MyCars.db指向sServerIP和服务器端口，运行客户端直到结束
