@@ -68,8 +68,8 @@ public class ClientRunTests : IDisposable
         return BootWSQLiteTests.Value(LocalDb(), sKey);
     }
 
-    // 本地MyCars.db指向sServerIP和服务器端口，运行客户端直到结束
-    private void RunClient(String sServerIP)
+    // 本地MyCars.db指向sServerIP和服务器端口，运行客户端直到结束(用xdotool点击它弹出的提示框的OK)，返回客户端的输出
+    private String RunClient(String sServerIP)
     {
         String sError;
         Assert.True(LocalDb().ExeSqlCmdTrans(new String[] {
@@ -81,19 +81,31 @@ public class ClientRunTests : IDisposable
         {
             vServer.StandardOutput.ReadLine();
             Process vClient = Start(Path.Combine(_ClientPath, "ECarClient.exe"), "", _ClientPath);
-            bool bExited = vClient.WaitForExit(60000);
+            Stopwatch vWatch = Stopwatch.StartNew();
+            bool bExited;
+            while (!(bExited = vClient.WaitForExit(1000)) && vWatch.ElapsedMilliseconds < 60000)
+            {
+                ProcessStartInfo vClick = new ProcessStartInfo("xdotool", "search --name ^OK$ mousemove --window %1 5 5 click 1");
+                vClick.UseShellExecute = false;
+                Process.Start(vClick).WaitForExit();
+            }
             if (!bExited)
             {
                 vClient.Kill();
             }
             Assert.True(bExited, "ECarClient.exe did not finish");
-            Assert.Contains("CEPLogin.OnCallLoginUI TCP 127.0.0.1 " + _Port, vClient.StandardOutput.ReadToEnd());
-            Assert.Equal("127.0.0.1", Saved("serverip"));
+            return vClient.StandardOutput.ReadToEnd();
         }
         finally
         {
             vServer.Kill();
         }
+    }
+
+    private void AssertHandedOver(String sOutput)
+    {
+        Assert.Contains("CEPLogin.OnCallLoginUI TCP 127.0.0.1 " + _Port, sOutput);
+        Assert.Equal("127.0.0.1", Saved("serverip"));
     }
 
     [Fact]
@@ -107,7 +119,7 @@ public class ClientRunTests : IDisposable
         File.SetLastWriteTime(Path.Combine(_PublishPath, sBig), new DateTime(2020, 1, 2, 3, 4, 5));
         File.WriteAllText(Path.Combine(_ClientPath, "Stray.dll"), "");
 
-        RunClient("127.0.0.1");
+        AssertHandedOver(RunClient("127.0.0.1"));
 
         foreach (String sName in new String[] { "ECarClientMain.dll", sBig })
         {
@@ -122,6 +134,15 @@ public class ClientRunTests : IDisposable
     [Fact]
     public void SavedServerNotAnswering_FallsBackToConfiguredNameAndSavesItsAddress()
     {
-        RunClient("old-server.invalid");
+        AssertHandedOver(RunClient("old-server.invalid"));
+    }
+
+    [Fact]
+    public void ServerAnswersError_KeepsLocalFilesAndDoesNotHandOver()
+    {
+        Directory.Delete(_PublishPath, true);
+
+        Assert.DoesNotContain("CEPLogin", RunClient("127.0.0.1"));
+        Assert.True(File.Exists(Path.Combine(_ClientPath, "GfsClient.dll")));
     }
 }

@@ -314,7 +314,7 @@ namespace Quaridor.EPu.Client
                     {
                         String sMsg = sFileDownList.Substring(3);
                         MessageBox.Show(sMsg, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                        this.Close();
+                        return bOk;//窗体由OnConnectingServer在界面线程中关闭
                     }
                 }
                 //文件放到客户端文件夹
