@@ -248,12 +248,16 @@ namespace Quaridor.EPu.Client
             _Is_FILE_UPDATE_OVER = false;
             _Is_FILE_UPDATE_OK = 0;
             String sFileUpdateServerInfo = _MASTER_CHANNEL + "://" + _MASTER_IP + ":" + _MASTER_PORT + "/" + EPTools.EPU_MASTER_SERVICE_SOAP_NAME;
-            lMessage.Text = "正在连接云端服务器，请稍等... ...";
-            if (_MASTER_IP.LastIndexOf('.') > 0)
+            //窗体控件只在界面线程中访问
+            this.Invoke((MethodInvoker)delegate
             {
-                lMessage.Text = "正在连接云端服务器[" + _MASTER_IP.Substring(_MASTER_IP.LastIndexOf('.') + 1) + "]，请稍等... ...";
-            }
-            this.Refresh();
+                lMessage.Text = "正在连接云端服务器，请稍等... ...";
+                if (_MASTER_IP.LastIndexOf('.') > 0)
+                {
+                    lMessage.Text = "正在连接云端服务器[" + _MASTER_IP.Substring(_MASTER_IP.LastIndexOf('.') + 1) + "]，请稍等... ...";
+                }
+                this.Refresh();
+            });
 
             //解析云服务器进行升级
             try
@@ -271,7 +275,7 @@ namespace Quaridor.EPu.Client
             }
             catch (Exception ex)
             {
-                MessageBox.Show("客户端自动升级发生异常：" + ex.ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show("客户端自动升级发生异常：" + ex.ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); });
                 _Is_FILE_UPDATE_OK = -1;
             }
             finally
@@ -289,7 +293,7 @@ namespace Quaridor.EPu.Client
             _Is_FILE_UPDATE_OK = 0;
             if (sFileUpdateServerInfo.Trim() == "")
             {
-                MessageBox.Show("文件升级服务器信息为空，更新文件失败！");
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show("文件升级服务器信息为空，更新文件失败！"); });
                 return bOk;
             }
             try
@@ -297,14 +301,17 @@ namespace Quaridor.EPu.Client
                 String[] FileUpdateServerInfoArray = sFileUpdateServerInfo.Split(new Char[] { '|' });
                 String sURL = FileUpdateServerInfoArray[0] + "://" + FileUpdateServerInfoArray[1] + ":" + FileUpdateServerInfoArray[2] + "/" + EPTools.EPU_MASTER_SERVICE_SOAP_NAME;
 
-                lMessage.Text = "正在从云端服务器升级文件，请稍等...";
-                if (FileUpdateServerInfoArray[1].LastIndexOf('.') > 0)
+                this.Invoke((MethodInvoker)delegate
                 {
-                    lMessage.Text = "正在从云端服务器[" + FileUpdateServerInfoArray[1].Substring(FileUpdateServerInfoArray[1].LastIndexOf('.') + 1) + "]升级文件，请稍等... ...";
-                }
+                    lMessage.Text = "正在从云端服务器升级文件，请稍等...";
+                    if (FileUpdateServerInfoArray[1].LastIndexOf('.') > 0)
+                    {
+                        lMessage.Text = "正在从云端服务器[" + FileUpdateServerInfoArray[1].Substring(FileUpdateServerInfoArray[1].LastIndexOf('.') + 1) + "]升级文件，请稍等... ...";
+                    }
 
-                this.Cursor = Cursors.WaitCursor;
-                this.Refresh();
+                    this.Cursor = Cursors.WaitCursor;
+                    this.Refresh();
+                });
 
                 ISendFile vSFObj = (ISendFile)Activator.GetObject(typeof(ISendFile), sURL);
                 String sFileDownList = vSFObj.OnGetFileDownList("");
@@ -313,15 +320,18 @@ namespace Quaridor.EPu.Client
                     if (sFileDownList.Substring(0, 3).ToLower() == "err")
                     {
                         String sMsg = sFileDownList.Substring(3);
-                        MessageBox.Show(sMsg, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        this.Invoke((MethodInvoker)delegate { MessageBox.Show(sMsg, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); });
                         return bOk;//窗体由OnConnectingServer在界面线程中关闭
                     }
                 }
                 //文件放到客户端文件夹
                 String[] aFileList = sFileDownList.Split(new Char[] { ',' });
-                progressBarDown.Maximum = aFileList.Length;
-                progressBarDown.Value = 0;
-                this.Refresh();
+                this.Invoke((MethodInvoker)delegate
+                {
+                    progressBarDown.Maximum = aFileList.Length;
+                    progressBarDown.Value = 0;
+                    this.Refresh();
+                });
                 List<String> FileNameList = new List<string>();
 
                 String locuraPath = AppDomain.CurrentDomain.BaseDirectory;
@@ -346,8 +356,11 @@ namespace Quaridor.EPu.Client
                     {
                         savepath = savepath + "\\";
                     }
-                    progressBarDown.Value = progressBarDown.Value + 1;
-                    progressBarDown.Refresh();
+                    this.Invoke((MethodInvoker)delegate
+                    {
+                        progressBarDown.Value = progressBarDown.Value + 1;
+                        progressBarDown.Refresh();
+                    });
 
                     Boolean isUp = true;
                     String sTxtPath = locuraPath + savepath + sFileName;
@@ -369,7 +382,7 @@ namespace Quaridor.EPu.Client
                     }
                     if (isUp == true)
                     {
-                        lMessage.Text = "正在升级 [" + sFileName + "] ...";
+                        this.Invoke((MethodInvoker)delegate { lMessage.Text = "正在升级 [" + sFileName + "] ..."; });
                         String locura = locuraPath + savepath + sFileName;
                         String locura2 = locuraPath + savepath + "^" + sFileName;
                         String running = locuraPath + savepath + "~" + sFileName;
@@ -387,8 +400,11 @@ namespace Quaridor.EPu.Client
                         Int64 dwFileSize = size;
 
                         int dwRetByteLenght = ONE_TRANC_BYTE_COUNT;//每次传送固定字节数，最后一次按剩余量处理
-                        lBytes.Text = dwFileSize + "/" + size + " ...";
-                        this.Refresh();
+                        this.Invoke((MethodInvoker)delegate
+                        {
+                            lBytes.Text = dwFileSize + "/" + size + " ...";
+                            this.Refresh();
+                        });
 
                         Byte[] Message = null;
                         Boolean bSuccess = false;
@@ -411,8 +427,11 @@ namespace Quaridor.EPu.Client
                         bOk = true;
                         while (dwFileSize > 0)
                         {
-                            lBytes.Text = dwFileSize + "/" + size + " ...";
-                            this.Refresh();
+                            this.Invoke((MethodInvoker)delegate
+                            {
+                                lBytes.Text = dwFileSize + "/" + size + " ...";
+                                this.Refresh();
+                            });
 
                             which++;
                             Message = new Byte[0];
@@ -464,7 +483,7 @@ namespace Quaridor.EPu.Client
                                 }
                                 catch (Exception)
                                 {
-                                    MessageBox.Show("自动升级失败，请关闭当前电脑中所有客户端重新运行！\r\n拒绝访问文件[" + locura + "]", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    this.Invoke((MethodInvoker)delegate { MessageBox.Show("自动升级失败，请关闭当前电脑中所有客户端重新运行！\r\n拒绝访问文件[" + locura + "]", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning); });
                                     this._Is_FILE_UPDATE_OK = 1;
                                     bOk = false;
                                     return bOk;
@@ -477,7 +496,7 @@ namespace Quaridor.EPu.Client
                         }
                     }
                 }
-                this.Refresh();
+                this.Invoke((MethodInvoker)delegate { this.Refresh(); });
                 bOk = false;
 
                 //检查本地dll不属于升级的直接删除
@@ -514,11 +533,11 @@ namespace Quaridor.EPu.Client
             {
 
                 bOk = false;
-                MessageBox.Show("系统升级异常，无法连接到云服务器！\r\n" + ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show("系统升级异常，无法连接到云服务器！\r\n" + ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
             finally
             {
-                this.Cursor = Cursors.Default;
+                this.Invoke((MethodInvoker)delegate { this.Cursor = Cursors.Default; });
             }
             return bOk;
         }
