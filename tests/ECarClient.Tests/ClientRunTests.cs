@@ -118,6 +118,8 @@ public class ClientRunTests : IDisposable
         File.WriteAllBytes(Path.Combine(_PublishPath, sBig), Bytes);
         File.SetLastWriteTime(Path.Combine(_PublishPath, sBig), new DateTime(2020, 1, 2, 3, 4, 5));
         File.WriteAllText(Path.Combine(_ClientPath, "Stray.dll"), "");
+        //服务器列出但读不出的文件(指向不存在文件的链接)
+        Process.Start("ln", "-s \"" + Path.Combine(_Root, "missing") + "\" \"" + Path.Combine(_PublishPath, "Unreadable.dat") + "\"").WaitForExit();
 
         AssertHandedOver(RunClient("127.0.0.1"));
 
@@ -128,6 +130,7 @@ public class ClientRunTests : IDisposable
         }
         Assert.Equal(_Port.ToString(), Saved("port"));
         Assert.False(File.Exists(Path.Combine(_ClientPath, "Stray.dll")));
+        Assert.False(File.Exists(Path.Combine(_ClientPath, "Unreadable.dat")));
         Assert.True(File.Exists(Path.Combine(_ClientPath, "GfsClient.dll")));
     }
 

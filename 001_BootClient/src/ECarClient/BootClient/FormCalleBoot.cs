@@ -424,7 +424,7 @@ namespace Quaridor.EPu.Client
                             dwFileSize = dwFileSize - dwRetByteLenght;
                         }
 
-                        bOk = true;
+                        bOk = bSuccess;
                         while (dwFileSize > 0)
                         {
                             this.Invoke((MethodInvoker)delegate
