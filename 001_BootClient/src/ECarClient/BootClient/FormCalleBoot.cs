@@ -334,20 +334,20 @@ namespace Quaridor.EPu.Client
                 });
                 List<String> FileNameList = new List<string>();
 
-                String locuraPath = AppDomain.CurrentDomain.BaseDirectory;
+                String sLocalPath = AppDomain.CurrentDomain.BaseDirectory;
                 foreach (String item in aFileList)
                 {
-                    Int16 which = 0;
-                    String[] libro = item.Split(new Char[] { '|' });
-                    if (libro.Length < 5)
+                    Int16 iPieceIndex = 0;
+                    String[] aFileInfo = item.Split(new Char[] { '|' });
+                    if (aFileInfo.Length < 5)
                     {
                         continue;
                     }
-                    String slibro = libro[0];  //服务器文件路径
-                    String sFileName = libro[1];    //文件名称
-                    String savepath = libro[2];     //保存目录
-                    Int64 size = Int64.Parse(libro[3]);   //文件字节大小
-                    String lastwrite = libro[4];    //修改日期
+                    String sServerFilePath = aFileInfo[0];  //服务器文件路径
+                    String sFileName = aFileInfo[1];    //文件名称
+                    String savepath = aFileInfo[2];     //保存目录
+                    Int64 size = Int64.Parse(aFileInfo[3]);   //文件字节大小
+                    String lastwrite = aFileInfo[4];    //修改日期
                     if (savepath == "")
                     {
                         FileNameList.Add(sFileName);
@@ -363,10 +363,10 @@ namespace Quaridor.EPu.Client
                     });
 
                     Boolean isUp = true;
-                    String sTxtPath = locuraPath + savepath + sFileName;
-                    if (File.Exists(sTxtPath))
+                    String sLocalFileName = sLocalPath + savepath + sFileName;
+                    if (File.Exists(sLocalFileName))
                     {
-                        FileInfo vFInfo = new FileInfo(sTxtPath);
+                        FileInfo vFInfo = new FileInfo(sLocalFileName);
                         if (vFInfo.LastWriteTime >= DateTime.Parse(lastwrite))
                         {
                             isUp = false;
@@ -383,20 +383,19 @@ namespace Quaridor.EPu.Client
                     if (isUp == true)
                     {
                         this.Invoke((MethodInvoker)delegate { lMessage.Text = "正在升级 [" + sFileName + "] ..."; });
-                        String locura = locuraPath + savepath + sFileName;
-                        String locura2 = locuraPath + savepath + "^" + sFileName;
-                        String running = locuraPath + savepath + "~" + sFileName;
-                        if (File.Exists(running))
+                        String sBackupFileName = sLocalPath + savepath + "^" + sFileName;
+                        String sTempFileName = sLocalPath + savepath + "~" + sFileName;
+                        if (File.Exists(sTempFileName))
                         {
-                            File.Delete(running);
+                            File.Delete(sTempFileName);
                         }
                         //创建目录
-                        if (!Directory.Exists(locuraPath + savepath))
+                        if (!Directory.Exists(sLocalPath + savepath))
                         {
-                            Directory.CreateDirectory(locuraPath + savepath);
+                            Directory.CreateDirectory(sLocalPath + savepath);
                         }
-                        FileStream juego = new FileStream(running, FileMode.OpenOrCreate, FileAccess.Write);
-                        BinaryWriter octavio = new BinaryWriter(juego);
+                        FileStream vFileStream = new FileStream(sTempFileName, FileMode.OpenOrCreate, FileAccess.Write);
+                        BinaryWriter vWriter = new BinaryWriter(vFileStream);
                         Int64 dwFileSize = size;
 
                         int dwRetByteLenght = ONE_TRANC_BYTE_COUNT;//每次传送固定字节数，最后一次按剩余量处理
@@ -411,15 +410,15 @@ namespace Quaridor.EPu.Client
                         if (dwFileSize < ONE_TRANC_BYTE_COUNT)
                         {
                             dwRetByteLenght = int.Parse(dwFileSize.ToString());
-                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, dwRetByteLenght, out Message);
-                            octavio.Write(Message, 0, dwRetByteLenght);
+                            bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, 0, dwRetByteLenght, out Message);
+                            vWriter.Write(Message, 0, dwRetByteLenght);
                             dwFileSize = 0;
 
                         }
                         else
                         {
-                            bSuccess = vSFObj.OnGetFileBytes(slibro, 0, ONE_TRANC_BYTE_COUNT, out Message);
-                            octavio.Write(Message, 0, dwRetByteLenght);
+                            bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, 0, ONE_TRANC_BYTE_COUNT, out Message);
+                            vWriter.Write(Message, 0, dwRetByteLenght);
 
                             dwFileSize = dwFileSize - dwRetByteLenght;
                         }
@@ -433,20 +432,20 @@ namespace Quaridor.EPu.Client
                                 this.Refresh();
                             });
 
-                            which++;
+                            iPieceIndex++;
                             Message = new Byte[0];
 
                             bSuccess = false;
                             if (dwFileSize > ONE_TRANC_BYTE_COUNT)  //循环次数
                             {
-                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, ONE_TRANC_BYTE_COUNT, out Message);
+                                bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, iPieceIndex * ONE_TRANC_BYTE_COUNT, ONE_TRANC_BYTE_COUNT, out Message);
                                 dwFileSize = dwFileSize - ONE_TRANC_BYTE_COUNT;
                                 dwRetByteLenght = ONE_TRANC_BYTE_COUNT;
                             }
                             else
                             {
                                 dwRetByteLenght = int.Parse(dwFileSize.ToString());
-                                bSuccess = vSFObj.OnGetFileBytes(slibro, which * ONE_TRANC_BYTE_COUNT, dwRetByteLenght, out Message);
+                                bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, iPieceIndex * ONE_TRANC_BYTE_COUNT, dwRetByteLenght, out Message);
                                 dwFileSize = 0;
                             }
 
@@ -457,41 +456,41 @@ namespace Quaridor.EPu.Client
                             }
                             else
                             {
-                                octavio.Write(Message, 0, dwRetByteLenght);
+                                vWriter.Write(Message, 0, dwRetByteLenght);
                             }
                         }
-                        octavio.Close();
-                        juego.Close();
+                        vWriter.Close();
+                        vFileStream.Close();
                         if (bOk == false)
                         {
                             WTextLogManager.WriteLogTxtFileMessage("客户端文件：" + sFileName + "下载失败，已自动删除！");
-                            File.Delete(running);
+                            File.Delete(sTempFileName);
                         }
                         else
                         {
                             //last date
-                            File.SetLastWriteTime(running, DateTime.Parse(lastwrite));
-                            if (File.Exists(locura2))
+                            File.SetLastWriteTime(sTempFileName, DateTime.Parse(lastwrite));
+                            if (File.Exists(sBackupFileName))
                             {
-                                File.Delete(locura2);
+                                File.Delete(sBackupFileName);
                             }
-                            if (File.Exists(locura))
+                            if (File.Exists(sLocalFileName))
                             {
                                 try
                                 {
-                                    File.Delete(locura);
+                                    File.Delete(sLocalFileName);
                                 }
                                 catch (Exception)
                                 {
-                                    this.Invoke((MethodInvoker)delegate { MessageBox.Show("自动升级失败，请关闭当前电脑中所有客户端重新运行！\r\n拒绝访问文件[" + locura + "]", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning); });
+                                    this.Invoke((MethodInvoker)delegate { MessageBox.Show("自动升级失败，请关闭当前电脑中所有客户端重新运行！\r\n拒绝访问文件[" + sLocalFileName + "]", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning); });
                                     this._Is_FILE_UPDATE_OK = 1;
                                     bOk = false;
                                     return bOk;
                                 }
                             }
-                            if (File.Exists(running))
+                            if (File.Exists(sTempFileName))
                             {
-                                File.Move(running, locura);
+                                File.Move(sTempFileName, sLocalFileName);
                             }
                         }
                     }
@@ -500,7 +499,7 @@ namespace Quaridor.EPu.Client
                 bOk = false;
 
                 //检查本地dll不属于升级的直接删除
-                String[] DLLFileList = Directory.GetFiles(locuraPath, "*.dll", SearchOption.TopDirectoryOnly);
+                String[] DLLFileList = Directory.GetFiles(sLocalPath, "*.dll", SearchOption.TopDirectoryOnly);
                 foreach (String s in DLLFileList)
                 {
                     String sDLLFileName = s;
@@ -517,7 +516,7 @@ namespace Quaridor.EPu.Client
                         }
                         if (!FileNameList.Contains(sDLLFileName))
                         {
-                            String sFNStr = locuraPath + "\\" + sDLLFileName;
+                            String sFNStr = sLocalPath + "\\" + sDLLFileName;
                             try
                             {
                                 File.Delete(sFNStr);
