@@ -123,7 +123,7 @@ namespace Quaridor.EPu.Client
                         this.Refresh();
 
                         ISendFile svrMaster = (ISendFile)Activator.GetObject(typeof(ISendFile), sFileUpdateServerInfo);
-                        String aNeedUpdateFilesList = svrMaster.OnGetFileDownList("");
+                        svrMaster.OnGetFileDownList("");
                     }
                     catch
                     {
@@ -247,7 +247,6 @@ namespace Quaridor.EPu.Client
         {
             _Is_FILE_UPDATE_OVER = false;
             _Is_FILE_UPDATE_OK = 0;
-            String sFileUpdateServerInfo = _MASTER_CHANNEL + "://" + _MASTER_IP + ":" + _MASTER_PORT + "/" + EPTools.EPU_MASTER_SERVICE_SOAP_NAME;
             //窗体控件只在界面线程中访问
             this.Invoke((MethodInvoker)delegate
             {
@@ -409,7 +408,7 @@ namespace Quaridor.EPu.Client
                         Boolean bSuccess = false;
                         if (dwFileSize < ONE_TRANC_BYTE_COUNT)
                         {
-                            dwRetByteLenght = int.Parse(dwFileSize.ToString());
+                            dwRetByteLenght = (int)dwFileSize;
                             bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, 0, dwRetByteLenght, out Message);
                             vWriter.Write(Message, 0, dwRetByteLenght);
                             dwFileSize = 0;
@@ -444,7 +443,7 @@ namespace Quaridor.EPu.Client
                             }
                             else
                             {
-                                dwRetByteLenght = int.Parse(dwFileSize.ToString());
+                                dwRetByteLenght = (int)dwFileSize;
                                 bSuccess = vSFObj.OnGetFileBytes(sServerFilePath, iPieceIndex * ONE_TRANC_BYTE_COUNT, dwRetByteLenght, out Message);
                                 dwFileSize = 0;
                             }

@@ -18,8 +18,7 @@ namespace Quaridor.EPu.Client
             sError = "";
             try
             {
-                IPHostEntry iphe = new IPHostEntry();
-                iphe = Dns.Resolve(sHostName);
+                IPHostEntry iphe = Dns.Resolve(sHostName);
 
                 for (int i = 0; i < iphe.AddressList.Length; i++)
                 {
@@ -30,7 +29,7 @@ namespace Quaridor.EPu.Client
             {
                 sError = "获取服务器【" + sHostName + "】IP地址失败：" + ex.ToString();
             }
-            return vIpList; ;
+            return vIpList;
         }
         #endregion
     }

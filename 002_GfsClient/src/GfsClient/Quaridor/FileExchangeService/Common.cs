@@ -14,8 +14,7 @@ namespace Quaridor.FileExchangeService {
             sError = "";
             try
             {
-                IPHostEntry entry = new IPHostEntry();
-                entry = Dns.Resolve(sHostName);
+                IPHostEntry entry = Dns.Resolve(sHostName);
                 for (int i = 0; i < entry.AddressList.Length; i++)
                 {
                     iplist.Add(entry.AddressList[i].ToString());
